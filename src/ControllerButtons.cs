@@ -1,0 +1,6 @@
+public enum ControllerButtons
+{
+    LEFT,
+    RIGHT,
+    BUTA
+}

@@ -1,0 +1,7 @@
+public enum SpinState
+{
+    Stoped,
+    Starting,
+    Started,
+    Stoping
+}
