@@ -70,7 +70,7 @@ public static class Program
     return Screen();
   }
 
-  /// <summary>The level, each shown text by its object's name, the reel window once the reels stand, and which panel, card faces, lit paylines and pad highlight show.</summary>
+  /// <summary>The level, each shown text by its object's name, the toggles that are on, the reel window once the reels stand, and which panel, card faces, lit paylines and pad highlight show.</summary>
   public static string Screen()
   {
     var lines = new List<string> { "level: " + Player.Level };
@@ -79,6 +79,8 @@ public static class Program
     {
       var text = o.GetComponent<tk2dTextMesh>();
       if (text != null) lines.Add(o.name + ": " + text.text);
+      var toggle = o.GetComponent<tk2dUIToggleButton>();
+      if (toggle != null && toggle.IsOn) lines.Add(o.name + ": on");
       if (o.GetComponent<Card>() != null) lines.Add(o.name + ": " + (Card.CardEnum)o.GetComponent<tk2dSpriteAnimator>().Frame);
       if (o.name.StartsWith("Credits") && text == null) lines.Add("ExtraCreditsPanel: " + o.name);
       if (o.name.StartsWith("Highlight")) lines.Add("pad: " + o.name.Substring("Highlight".Length));
