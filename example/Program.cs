@@ -58,6 +58,7 @@ public static class Program
       Player.Frame();
       Input.Keys.Clear();
       Input.Axes.Clear();
+      Player.Frame();
     }
     else if (words[0] == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out var seconds))
     {

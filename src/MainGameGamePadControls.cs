@@ -105,8 +105,8 @@ public class MainGameGamePadControls : MonoBehaviour
             GamePadButtons[_index].gameObject.SetActive(true);
         }
 
-        // Indices map to the button order in GamePadButtons; toggles flip IsOn directly because
-        // they have no click to simulate.
+        // Indices map to the button order in GamePadButtons. Double is clicked, so it stays locked
+        // during a spin as GameManager disables it; Auto flips IsOn directly.
         if (_pad.isPressed(ControllerButtons.BUTA))
         {
             if (_index == 0)
@@ -115,7 +115,7 @@ public class MainGameGamePadControls : MonoBehaviour
             }
             if (_index == 1)
             {
-                GameManager.DoubleButton.IsOn = !GameManager.DoubleButton.IsOn;
+                GameManager.DoubleButton.GetComponent<tk2dUIItem>().SimulateClick();
             }
             if (_index == 2)
             {

@@ -32,6 +32,14 @@ public static class Game
     return Program.Do(command).Split(Environment.NewLine);
   }
 
+  /// <summary>Starts the game, then loads the level straight away, as Main does when it hands on.</summary>
+  public static string[] Load(string level)
+  {
+    Program.Start(false);
+    Application.LoadLevel(level);
+    return Do("wait 0.1");
+  }
+
   /// <summary>Spins and, while the reels turn, gives every icon of slot i the type types[i]; returns the screen once the reels stand.</summary>
   public static string[] Spin(params int[] types)
   {

@@ -216,11 +216,14 @@ public class MainTests
     Game.Reset();
     Game.Start();
 
+    Game.Do("pad connect");
+    Game.Do("pad left");
     Game.Do("click SpinButton");
     Game.Do("click LinesButton");
     Game.Do("click BetOneButton");
     Game.Do("click BetMaxButton");
     Game.Do("click DoubleButton");
+    Game.Do("pad a");
     var screen = Game.Do("click SpinButton");
     Assert.Contains("CreditsText: 499", screen);
     Assert.Contains("BetPerLineText: 1", screen);
