@@ -37,6 +37,7 @@ public static class Program
   {
     var words = command.Trim().Split(' ');
     var argument = words.Length > 1 ? words[1] : string.Empty;
+    var level = Player.Level;
     if (words[0] == "click")
     {
       var target = GameObject.Find(argument);
@@ -68,6 +69,8 @@ public static class Program
     {
       return "unknown command: " + command;
     }
+    // A level loads at the end of a frame; its objects start on the next one.
+    if (Player.Level != level) Player.Frame();
     return Screen();
   }
 

@@ -60,8 +60,7 @@ public class BonusTests
     PlayerPrefs.SetInt("WinCredits", 10);
     Game.Load("Bonus2");
 
-    Game.Do("click TakeWinButton");
-    var screen = Game.Do("wait 0.1");
+    var screen = Game.Do("click TakeWinButton");
     Assert.Equal("level: Main", screen[0]);
     Assert.Contains("CreditsText: 110", screen);
   }
