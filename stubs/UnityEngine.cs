@@ -77,7 +77,6 @@ namespace UnityEngine
   public class Coroutine
   {
     internal IEnumerator Routine;
-    internal MonoBehaviour Owner;
     internal float ResumeAt;
     internal int Frame;
   }
@@ -158,7 +157,6 @@ namespace UnityEngine
       Player.Objects.Add(this);
     }
 
-    public bool activeSelf { get { return _active; } }
     public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
     public void SetActive(bool value) { _active = value; }
@@ -197,7 +195,7 @@ namespace UnityEngine
 
     public Coroutine StartCoroutine(IEnumerator routine)
     {
-      var coroutine = new Coroutine { Routine = routine, Owner = this };
+      var coroutine = new Coroutine { Routine = routine };
       Player.Step(coroutine);
       return coroutine;
     }
