@@ -50,11 +50,13 @@ public class Bonus2Manager : MonoBehaviour
 
   /// <summary>
   /// Ties go to the player, since equal values count as a win. Setting IsCheckinWin blocks further
-  /// card clicks and ad reveals for the rest of the scene.
+  /// card clicks and ad reveals for the rest of the scene, and the take-win button stops answering,
+  /// so the count alone decides what is banked.
   /// </summary>
   public void CheckWin(Card card)
   {
     IsCheckinWin = true;
+    TakeWinButton.OnClick -= OnTakeWinButtonClick;
     if (card.CurrentCard.Value >= Casino.CurrentCard.Value)
     {
       StartCoroutine(WinCoroutine());

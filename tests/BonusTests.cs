@@ -84,7 +84,7 @@ public class BonusTests
   [InlineData(false, 0, "Main", 0)]
   [InlineData(false, 1, "Bonus1", 0)]
   [InlineData(true, 0, "Main", 20)]
-  public void TheGambleLosesOnALowerCardWinsATieAndTheBonusFlagLeadsToTheVines(bool tie, int bonus, string level, int credits)
+  public void TheGambleLosesOnALowerCardWinsATieIgnoresTakeWinAndTheBonusFlagLeadsToTheVines(bool tie, int bonus, string level, int credits)
   {
     Game.Reset();
     PlayerPrefs.SetInt("WinCredits", 10);
@@ -98,7 +98,9 @@ public class BonusTests
       SetCasino(GameObject.Find("Card1").GetComponent<Card>().CurrentCard.Value);
     }
     Game.Do("click Card1");
-    Assert.Contains("CreditsText: " + credits, Game.Do("wait 2.1"));
+    Game.Do("wait 0.5");
+    Assert.Equal("level: Bonus2", Game.Do("click TakeWinButton")[0]);
+    Assert.Contains("CreditsText: " + credits, Game.Do("wait 1.6"));
     Assert.Equal("level: " + level, Game.Do("wait 1")[0]);
     Assert.Equal(credits, PlayerPrefs.GetInt("Credits"));
   }
