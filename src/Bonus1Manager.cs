@@ -8,9 +8,9 @@ public class Bonus1Manager : MonoBehaviour
   void Start()
   {
     // Any vine clicked locks all vines, so only one prize is taken per round.
-    foreach (var lianaClicked in Lianes)
+    foreach (var lian in Lianes)
     {
-      lianaClicked.OnClicked += OnLianaClicked;
+      lian.OnClicked += OnLianaClicked;
     }
   }
 #endregion 

@@ -348,7 +348,7 @@ public class GameManager : MonoBehaviour
         {
             CanSpin = true;
             DoubleButton.enabled = true;
-            CheckIfCreditsEqualsNull();
+            CheckIfCreditsEqualsZero();
 
             // Auto spin
             if (AutoSpinButton.IsOn)
@@ -455,7 +455,7 @@ public class GameManager : MonoBehaviour
                 }
                 else
                 {
-                    CheckIfCreditsEqualsNull();
+                    CheckIfCreditsEqualsZero();
 
                     // Auto spin
                     if (AutoSpinButton.IsOn)
@@ -472,7 +472,7 @@ public class GameManager : MonoBehaviour
         yield break;
     }
 
-    private void CheckIfCreditsEqualsNull()
+    private void CheckIfCreditsEqualsZero()
     {
         // Tops up 10 credits only when the balance is zero or below.
         if (Credits > 0)
@@ -530,10 +530,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private int GetWinCredits(List<SlotIcon> winLine)
     {
-        // Holds the icon type of the run, used as the WinTable key; a type with no entry, or a run
-        // longer than 5, would throw.
-        var count = winLine[0].IconType;
-        var winTable = WinTable[count];
+        // A type with no WinTable entry, or a run longer than 5, would throw.
+        var iconType = winLine[0].IconType;
+        var winTable = WinTable[iconType];
         // Example: four of icon 1 at 3 per line pays 45 * 3 = 135.
         return winTable[winLine.Count] * BetPerLine;
     }

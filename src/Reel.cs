@@ -22,12 +22,12 @@ public class Reel : MonoBehaviour
 
     public void Start()
     {
-        foreach (Slot Slot in Slots)
+        foreach (Slot slot in Slots)
         {
-            Slot.OnStopped += OnSlotStopped;
-            Slot.OnStarted += OnSlotStarted;
-            Slot.OnStarting += OnSlotStarting;
-            Slot.OnStoping += OnSlotStoping;
+            slot.OnStopped += OnSlotStopped;
+            slot.OnStarted += OnSlotStarted;
+            slot.OnStarting += OnSlotStarting;
+            slot.OnStoping += OnSlotStoping;
         }
 
         // Sized here, so StartSpin must not run before Start.
@@ -118,7 +118,7 @@ public class Reel : MonoBehaviour
         // starting. The start stagger is not included in the stop times.
         SpinTime = 0;
 
-        var firstSlotSpinStartDelay = 0f;
+        var slotSpinStartDelay = 0f;
 
         for (var i = 0; i < SlotSpinTime.Length; i++)
         {
@@ -134,9 +134,9 @@ public class Reel : MonoBehaviour
                 SlotSpinTime[i] = UnityEngine.Random.Range(2, 4);
             }
             
-            Slots[i].StartSpin(firstSlotSpinStartDelay);
+            Slots[i].StartSpin(slotSpinStartDelay);
             // Slots begin 0.2 seconds apart: 0, 0.2, 0.4, 0.6, 0.8.
-            firstSlotSpinStartDelay += 0.2f;
+            slotSpinStartDelay += 0.2f;
         }
     }
 
