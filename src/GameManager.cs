@@ -296,8 +296,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Cycles 1..10 and wraps back to 1 after 10.
-        var betPerLine = BetPerLine;
-        betPerLine = betPerLine + 1;
+        var betPerLine = BetPerLine + 1;
         if (betPerLine > 10)
         {
             betPerLine = 1;
@@ -597,10 +596,8 @@ public class GameManager : MonoBehaviour
         }
 
         LinesNumber[LinesActive].Inactive();
-        var linesActive = LinesActive;
-        linesActive++;
         // Wraps back to the first line setting after the last one.
-        LinesActive = linesActive % LinesNumber.Length;
+        LinesActive = (LinesActive + 1) % LinesNumber.Length;
         LinesNumber[LinesActive].Active();
         for (int i = 0; i < Lines.Length; i++)
         {
