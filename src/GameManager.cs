@@ -99,7 +99,6 @@ public class GameManager : MonoBehaviour
 
     private bool IsStarted { get; set; }
 
-    // Fields
     private int _ads;
 
     // Sounds
@@ -107,7 +106,6 @@ public class GameManager : MonoBehaviour
     public AudioSource CreditsSound;
     public AudioClip CreditsClip;
 
-    // Methods
     private void Start()
     {
         SpinButton.OnClick += OnSpinButtonClick;
@@ -502,7 +500,6 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    // Methods
     private void OnUpdateWinText(float newValue)
     {
         var rounded = (int)System.Math.Round(newValue);
